@@ -83,7 +83,7 @@ namespace CustomSystemSounds
                 notificationItemsOC.Add(new NotificationItems("DTMF 8", "8 Button on dialer", "Dtmf8"));
                 notificationItemsOC.Add(new NotificationItems("DTMF 9", "9 Button on dialer", "Dtmf9"));
                 notificationItemsOC.Add(new NotificationItems("Find Phone", "This will be triggered when you make ring your phone from lost devices section of Microsoft website", "FindPhone"));
-                notificationItemsOC.Add(new NotificationItems("Low battery", "You'll receive a notification when your phone is running out of battery", "FindPhone"));
+                notificationItemsOC.Add(new NotificationItems("Low battery", "You'll receive a notification when your phone is running out of battery", "LowBattery"));
                 notificationItemsOC.Add(new NotificationItems("Toast Notification", "A generic toast notification from any app", "NotificationToast"));
                 notificationItemsOC.Add(new NotificationItems("Phone Locked", "This will run when you'll lock your phone (standby)", "PhoneLocked"));
                 notificationItemsOC.Add(new NotificationItems("Phone Unlocked", "This will run when you'll unlock your phone", "PhoneUnlocked"));
@@ -475,6 +475,7 @@ namespace CustomSystemSounds
                 soundScript = soundScript.ToLower();
                 if (soundScript.Contains("a") && soundScript.Contains("r"))
                     ringTime = true;
+                loopTimelineToggle.IsChecked = ringTime;
                 // The loop markers are removed before parsing so they are not scanned as events.
                 soundScript = soundScript.Replace("a", "");
                 soundScript = soundScript.Replace("r", "");
@@ -535,12 +536,7 @@ namespace CustomSystemSounds
                         timelineList.Add(new TimelineItem(soundScript[i], together));
                     }
                     else if (soundScript[i] == 'p')
-                    {
-                        // The slider is set from the position of 'p' in the stripped script
-                        // string, at 0.1 per character.
-                        pSlider.Value = (double)i / 10.0f;
                         timelineList.Add(new TimelineItem(soundScript[i], 0));
-                    }
                 }
 
                 double start = 0.0;
@@ -548,9 +544,12 @@ namespace CustomSystemSounds
                 // Replays the events onto the 50 toggles, each worth 0.1 s. 'w' only moves the
                 // cursor forward by duration*10 toggles. 'v' checks that many toggles from the
                 // cursor. For "v0.3w4.7", toggles 01 to 03 are checked and the rest stay clear.
+                // 'p' sets the slider to the time of the events before it.
                 foreach (var o in timelineList)
                 {
-                    if (o.evt == 'w')
+                    if (o.evt == 'p')
+                        pSlider.Value = start / 10;
+                    else if (o.evt == 'w')
                         start += o.duration * 10;
                     else if (o.evt == 'v')
                     {
@@ -591,7 +590,8 @@ namespace CustomSystemSounds
 
                     // Turns the 50 toggles into a script. Runs of equal state are summed at 0.1 s
                     // per toggle and written when the state flips. With toggles 01 to 03 on, the
-                    // rest off and the slider at 0, this gives "pv0.3w4.7".
+                    // rest off and the slider at 0, this gives "pv0.3w4.7"; with the slider at
+                    // 0.3, "v0.3pw4.7".
                     for (int i = 0; i < 50; i++)
                     {
                         var aElement = this.FindName("toggle" + (i + 1).ToString("00")) as ToggleButton;
@@ -601,9 +601,16 @@ namespace CustomSystemSounds
 
                         // The slider value times 10 gives the toggle index where 'p' goes. The
                         // value is rounded to one decimal first, because pSlider_ValueChanged
-                        // snaps it to 0.1 steps.
+                        // snaps it to 0.1 steps. The run still open is closed first, so 'p'
+                        // stands at the slider's time; a run that it cuts is written in two.
                         if (Math.Round(pSlider.Value, 1) * 10 == i)
+                        {
+                            if (lastState != '-')
+                                toWriteScript += lastState + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
                             toWriteScript += "p";
+                            lastState = '-';
+                            timeSummary = 0.0;
+                        }
 
                         if (aElement.IsChecked.HasValue && aElement.IsChecked.Value)
                         {
