@@ -27,13 +27,11 @@ namespace System.Windows
 
     public class RoutedPropertyChangedEventArgs<T> : RoutedEventArgs
     {
-        public RoutedPropertyChangedEventArgs(T oldValue, T newValue)
+        public RoutedPropertyChangedEventArgs(T newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
 
-        public T OldValue { get; }
         public T NewValue { get; }
     }
 
@@ -61,7 +59,6 @@ namespace System.Windows
         // the names that LoadComponent found in this element's XAML
         internal Dictionary<string, object> names = new Dictionary<string, object>();
 
-        public string Name { get; set; }
         public FrameworkElement Parent { get; internal set; }
         public event EventHandler<RoutedEventArgs> Loaded;
 
@@ -107,7 +104,7 @@ namespace System.Windows.Input
 
 namespace System.Windows.Media
 {
-    public enum MediaElementState { Closed, Opening, Buffering, Playing, Paused, Stopped }
+    public enum MediaElementState { Closed, Playing, Paused, Stopped }
 }
 
 namespace System.Windows.Navigation
@@ -299,9 +296,8 @@ namespace System.Windows.Controls.Primitives
             {
                 if (this.value == value)
                     return;
-                double old = this.value;
                 this.value = value;
-                ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<double>(old, value));
+                ValueChanged?.Invoke(this, new RoutedPropertyChangedEventArgs<double>(value));
             }
         }
     }

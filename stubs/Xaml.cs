@@ -53,7 +53,6 @@ namespace System.Windows
                 if (a.Name == x + "Name")
                 {
                     names[a.Value] = o;
-                    ((FrameworkElement)o).Name = a.Value;
                     continue;
                 }
                 var ev = o.GetType().GetEvent(a.Name.LocalName);
