@@ -53,10 +53,11 @@ namespace Phone
                 switch (words[0])
                 {
                     case "tap":
-                        if (Find(words[1]) is ButtonBase button)
+                        var element = Find(words[1]);
+                        if (element is ButtonBase button)
                             button.OnClick();
                         else
-                            ((UIElement)Find(words[1])).OnTap();
+                            ((UIElement)element).OnTap();
                         break;
                     case "select":
                         var list = (ListBox)Find(words[1]);

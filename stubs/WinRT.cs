@@ -28,7 +28,7 @@ namespace Windows.Storage
 
     public sealed class StorageFile
     {
-        StorageFile(string path)
+        internal StorageFile(string path)
         {
             Path = path;
         }
@@ -71,10 +71,7 @@ namespace Windows.Storage
         public async Task<IReadOnlyList<StorageFile>> GetFilesAsync()
         {
             var names = Directory.GetFiles(PhoneDrive.Map(Path)).Select(f => System.IO.Path.GetFileName(f)).OrderBy(n => n, StringComparer.Ordinal);
-            var files = new List<StorageFile>();
-            foreach (var name in names)
-                files.Add(await GetFileAsync(name));
-            return files;
+            return names.Select(name => new StorageFile(Path + "\\" + name)).ToList();
         }
 
         public async Task<StorageFile> GetFileAsync(string name)
