@@ -203,6 +203,7 @@ namespace CustomSystemSounds
             }
             catch (Exception ex)
             {
+                MessageBox.Show("Error: " + ex.Message);
             }
         }
         private void theMediaElement_CurrentStateChanged(object sender, RoutedEventArgs e)
@@ -493,6 +494,7 @@ namespace CustomSystemSounds
                     {
                         double num = 0.0;
                         double dec = 0.0;
+                        double decDiv = 1;
                         double together = 0;
                         bool decimalOn = false;
                         bool zeroBack = true;
@@ -503,10 +505,11 @@ namespace CustomSystemSounds
                                 zeroBack = false;
                                 if (decimalOn)
                                 {
-                                    // Digits after '.' go into dec. A single digit gives digit/10,
-                                    // so "3" becomes 0.3.
+                                    // Digits after '.' go into dec, each at its own place, so
+                                    // "3" becomes 0.3 and "25" becomes 0.25.
                                     double temp = Double.Parse(soundScript[a].ToString());
-                                    dec = (temp + dec) / 10;
+                                    decDiv *= 10;
+                                    dec += temp / decDiv;
                                 }
                                 else
                                 {

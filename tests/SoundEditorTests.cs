@@ -51,11 +51,11 @@ namespace CustomSystemSounds.Tests
             Assert.True(File.Exists(Path.Combine(device.Drive, "Data/Users/DefApps/AppData/CustomSystemSounds/Local/file.wma")));
             Assert.Equal("Try to play", device.Do("tap EditorDefaultSoundPlayPauseButton", "show EditorDefaultSoundPlayPauseButton"));
 
-            // "..." (nothing applied) and a file that isn't there play nothing
+            // "..." (nothing applied) plays nothing, and a file that isn't there says so
             File.Delete(Path.Combine(device.Drive, "Programs/CommonFiles/Sounds/Alarm.wma"));
-            Assert.Equal("Try to play\nTry to play", device.Do("tap EditorPlaySelected", "tap EditorDefaultSoundPlayPauseButton",
-                "show EditorDefaultSoundPlayPauseButton", "tap EditorPlayApplied", "tap EditorDefaultSoundPlayPauseButton",
-                "show EditorDefaultSoundPlayPauseButton"));
+            Assert.Equal("MessageBox: Error: The system cannot find the file specified: C:\\Programs\\CommonFiles\\Sounds\\Alarm.wma\nTry to play\nTry to play",
+                device.Do("tap EditorPlaySelected", "tap EditorDefaultSoundPlayPauseButton", "show EditorDefaultSoundPlayPauseButton",
+                "tap EditorPlayApplied", "tap EditorDefaultSoundPlayPauseButton", "show EditorDefaultSoundPlayPauseButton"));
         }
     }
 }
