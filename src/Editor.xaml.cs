@@ -173,30 +173,18 @@ namespace CustomSystemSounds
                 if (theMediaElement.CurrentState != System.Windows.Media.MediaElementState.Playing)
                 {
                     var temp = await Windows.Storage.StorageFile.GetFileFromPathAsync(tPath);
-                    StorageFile tempmc = null;
                     // The source is copied into local storage as "file" plus its extension,
                     // replacing any earlier copy. Only one preview copy is kept, and the media
                     // element is pointed at the local path.
-                    tempmc = await temp.CopyAsync(Windows.Storage.ApplicationData.Current.LocalFolder, "file" + temp.FileType, NameCollisionOption.ReplaceExisting);
+                    StorageFile tempmc = await temp.CopyAsync(Windows.Storage.ApplicationData.Current.LocalFolder, "file" + temp.FileType, NameCollisionOption.ReplaceExisting);
 
                     if (tempmc != null)
                     {
-                        var currentSoundFile = theMediaElement;
-
                         var storageFile = await Windows.Storage.ApplicationData.Current.LocalFolder.GetFileAsync("file" + temp.FileType);
-                        var theAbsolutePath = storageFile.Path;
-                        var uri = new Uri(theAbsolutePath);
 
                         // Load track source
-                        currentSoundFile.Source = uri;
-
-                        currentSoundFile = null;
-                        storageFile = null;
-                        theAbsolutePath = null;
-                        uri = null;
+                        theMediaElement.Source = new Uri(storageFile.Path);
                     }
-                    temp = null;
-                    tempmc = null;
                 }
                 else
                     theMediaElement.Stop();
