@@ -457,7 +457,6 @@ namespace CustomSystemSounds
                 }
 
                 bool ringTime = false;
-                double delayTime = 0.0;
 
                 // Letters are lower-cased so the 'a', 'r', 'v', 'w' and 'p' checks below match
                 // either case.
@@ -609,8 +608,7 @@ namespace CustomSystemSounds
                             if (lastState == 'w')
                             {
                                 // last state was off, need to write whole
-                                string temp2 = "w" + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
-                                toWriteScript += temp2;
+                                toWriteScript += "w" + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
                                 timeSummary = 0.0;
                             }
                             lastState = 'v';
@@ -622,8 +620,7 @@ namespace CustomSystemSounds
                             if (lastState == 'v')
                             {
                                 // last state was on, need to write whole
-                                string temp2 = "v" + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
-                                toWriteScript += temp2;
+                                toWriteScript += "v" + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
                                 timeSummary = 0.0;
                             }
                             lastState = 'w';
@@ -633,8 +630,7 @@ namespace CustomSystemSounds
 
                     // The final run never meets a change of state, so it is flushed here. If no
                     // toggle resolves, this writes "-0".
-                    string temp = lastState.ToString() + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
-                    toWriteScript += temp;
+                    toWriteScript += lastState + timeSummary.ToString("0.#", CultureInfo.InvariantCulture);
 
                     // 'a' and 'r' wrap the script when looping is on. The loader checks for both
                     // letters and strips them before parsing durations.
@@ -665,12 +661,9 @@ namespace CustomSystemSounds
         }
         private void pSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
-            double minSliderUnit = 0.1;
-
             // Values are snapped to 0.1 so the slider always lines up with one toggle. Setting
             // Value raises this handler again, but the value is already rounded then.
-            double snapTo = Math.Round(e.NewValue, 1);
-            (sender as Slider).Value = snapTo; // rounde the sliderValue (to forces user to start vibration event in the right way (!0%2)
+            (sender as Slider).Value = Math.Round(e.NewValue, 1); // rounde the sliderValue (to forces user to start vibration event in the right way (!0%2)
         }
 
 #endregion
