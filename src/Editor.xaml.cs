@@ -180,10 +180,8 @@ namespace CustomSystemSounds
 
                     if (tempmc != null)
                     {
-                        var storageFile = await Windows.Storage.ApplicationData.Current.LocalFolder.GetFileAsync("file" + temp.FileType);
-
                         // Load track source
-                        theMediaElement.Source = new Uri(storageFile.Path);
+                        theMediaElement.Source = new Uri(tempmc.Path);
                     }
                 }
                 else

@@ -73,11 +73,6 @@ namespace Windows.Storage
             var names = Directory.GetFiles(PhoneDrive.Map(Path)).Select(f => System.IO.Path.GetFileName(f)).OrderBy(n => n, StringComparer.Ordinal);
             return names.Select(name => new StorageFile(Path + "\\" + name)).ToList();
         }
-
-        public async Task<StorageFile> GetFileAsync(string name)
-        {
-            return await StorageFile.GetFileFromPathAsync(Path + "\\" + name);
-        }
     }
 
     public sealed class ApplicationData
